@@ -86,6 +86,9 @@ namespace XSpider
             cmdAddToFilters.Click += new EventHandler(OnCreateNewFilter);
             cmdUpdateFilter.Click += new EventHandler(OnUpdateFilter);
             cmdDeleteFilter.Click += new EventHandler(OnDeleteFilter);
+            cmdTestFilterPageSource.Click += new EventHandler(OnFilterPageSource);
+            cmdTestFilterResult.Click += new EventHandler(OnFilterResult);
+            cmdExecSelectedFilters.Click += new EventHandler(OnExecSelectedFilters);
         }
 
 
@@ -154,10 +157,21 @@ namespace XSpider
         }
 
         /// <summary>
-        /// Builds the filter from the editor fields. New filters start checked (Selected = true)
-        /// and have no Id, so OnDeleteFilter never queues them for deletion.
+        /// New filters start checked (Selected = true) and have no Id, so OnDeleteFilter never
+        /// queues them for deletion.
         /// </summary>
         protected void OnCreateNewFilter(object sender, EventArgs e)
+        {
+            TemplateFilter filter = BuildFilter();
+            filter.Selected = true;
+
+            AddToFilters(filter);
+        }
+
+        /// <summary>
+        /// Builds a filter from the editor fields.
+        /// </summary>
+        private TemplateFilter BuildFilter()
         {
             TemplateFilter filter = new TemplateFilter();
 
@@ -173,9 +187,36 @@ namespace XSpider
             filter.TakeRangeTo = (int) numTakeTo.Value;
             filter.Value = txtFilterValue.Text.Trim();
             filter.ValueExt = txtFilterValueExt.Text.Trim();
-            filter.Selected = true;
+            return filter;
+        }
 
-            AddToFilters(filter);
+        /// <summary>
+        /// Runs the editor's filter on the HTML of the page loaded last.
+        /// </summary>
+        protected void OnFilterPageSource(object sender, EventArgs e)
+        {
+            txtFilterResult.Text = WebSiteCrawler.Current.ExecuteFilter(BuildFilter(), htmlParser.Document.DocumentNode.InnerHtml);
+        }
+
+        /// <summary>
+        /// Runs the editor's filter on the text now in Result.
+        /// </summary>
+        protected void OnFilterResult(object sender, EventArgs e)
+        {
+            txtFilterResult.Text = WebSiteCrawler.Current.ExecuteFilter(BuildFilter(), txtFilterResult.Text);
+        }
+
+        /// <summary>
+        /// Chains the checked filters, in list order, from the HTML of the page loaded last.
+        /// </summary>
+        protected void OnExecSelectedFilters(object sender, EventArgs e)
+        {
+            string value = htmlParser.Document.DocumentNode.InnerHtml;
+            foreach (TemplateFilter filter in cblstFilters.CheckedItems)
+            {
+                value = WebSiteCrawler.Current.ExecuteFilter(filter, value);
+            }
+            txtFilterResult.Text = value;
         }
 
         /// <summary>
@@ -232,6 +273,7 @@ namespace XSpider
                 int.TryParse(txtMappedNameId.Text, out mappingId);
                 return mappingId;
             }
+            set { txtMappedNameId.Text = value.ToString(); }
         }
 
         /// <summary>

@@ -723,6 +723,7 @@ namespace XSpider.Services
 
             _extractLinksThread.Reset();
             ExtractLinksInThread(startingUrl);
+            ExtractLinksCrawlerState = EnumCrawlerState.Idle;
         }
 
         public void ExtractData(string startingUrl, string filterUrl, Template template, List<string> extractMappedNames, int crawlLevels)
@@ -739,6 +740,7 @@ namespace XSpider.Services
 
                 _extractDataThread.Reset();
                 ExtractDataInThread(startingUrl);
+                ExtractDataCrawlerState = EnumCrawlerState.Idle;
             }
         }
 

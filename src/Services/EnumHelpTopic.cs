@@ -1,0 +1,11 @@
+namespace XSpider.Services
+{
+    public enum EnumHelpTopic
+    {
+        ProjectSettings,
+        TemplateConfig,
+        ExtactData,
+        RssFeed,
+        Purchase
+    }
+}

@@ -1,0 +1,10 @@
+namespace XSpider.Services
+{
+    public enum UrlState
+    {
+        Queued,
+        InProcess,
+        Completed,
+        Canceled
+    }
+}
