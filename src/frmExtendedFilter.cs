@@ -1028,6 +1028,7 @@ namespace XSpider
             this.lboxFiltersDeleted.Name = "lboxFiltersDeleted";
             this.lboxFiltersDeleted.Size = new System.Drawing.Size(252, 69);
             this.lboxFiltersDeleted.TabIndex = 16;
+            this.lboxFiltersDeleted.Visible = false;
             // 
             // frmExtendedFilter
             // 
