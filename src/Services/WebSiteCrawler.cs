@@ -213,7 +213,7 @@ namespace XSpider.Services
                 case EnumFilterType.Simple_Extraction:
                     {
                         //parse paramter
-                        string[] tokens = pageSource.Split(new[] { filter.Value }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] tokens = pageSource.Split(new[] { filter.Value }, StringSplitOptions.None);
                         // tokens[0] is taken as the text before the first start marker and is
                         // never extracted. Example: "a<b>1</b>x<b>2</b>" with Value "<b>" and
                         // ValueExt "</b>" yields "1" and "2", or "<b>1</b>" and "<b>2</b>" with
@@ -436,11 +436,15 @@ namespace XSpider.Services
                     // from the whole document HTML.
                     string extractedValue = htmlParser.Document.DocumentNode.InnerHtml;
                     // Sorting in place on the shared template sets the chain order by
-                    // TemplateFilter's own comparison; this is repeated for every page.
-                    mappedName.Filters.Sort();
-                    foreach (TemplateFilter filter in mappedName.Filters)
+                    // TemplateFilter's own comparison; this is repeated for every page, so pages
+                    // extracted at once take turns, or the sort breaks another page's loop.
+                    lock (mappedName.Filters)
                     {
-                        extractedValue = ExecuteFilter(filter, extractedValue);
+                        mappedName.Filters.Sort();
+                        foreach (TemplateFilter filter in mappedName.Filters)
+                        {
+                            extractedValue = ExecuteFilter(filter, extractedValue);
+                        }
                     }
 
                     tagItem.Values.Add(extractedValue);
