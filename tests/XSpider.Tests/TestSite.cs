@@ -102,10 +102,10 @@ namespace XSpider.Tests
         }
 
         /// <summary>
-        /// Answers the next message box with the button whose text holds the answer, and returns
-        /// the text that the box showed.
+        /// Answers the next message box, and returns the text that it showed (Mono's message box
+        /// keeps it in msgbox_text).
         /// </summary>
-        public static Func<string> AnswerMessageBox(string answer)
+        public static Func<string> AnswerMessageBox(DialogResult answer)
         {
             string shown = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
@@ -113,18 +113,11 @@ namespace XSpider.Tests
             {
                 foreach (Form open in Application.OpenForms)
                 {
-                    if (open.GetType().Name.Contains("MessageBox"))
+                    if (open.GetType().Name == "MessageBoxForm")
                     {
                         timer.Stop();
-                        shown = open.Text;
-                        foreach (Control control in open.Controls)
-                        {
-                            shown += "|" + control.Text;
-                            if (control is Button && control.Text.Replace("&", "") == answer)
-                            {
-                                ((Button) control).PerformClick();
-                            }
-                        }
+                        shown = Get<string>(open, "msgbox_text");
+                        open.DialogResult = answer;
                         return;
                     }
                 }
