@@ -16,22 +16,25 @@ namespace XSpider.Services
         private ExtractLinksDelegate _extractLinksHandler;
         private ProcessCompleteDelegate _processCompleteHandler;
 
-        public UrlProcessJob(UrlParam urlParam, ManualResetEvent eventDone, int startDelay,
-                             ExtractDataDelegate extractHandler, ExtractCompleteDelegate extractCompleteHandler)
+        private UrlProcessJob(UrlParam urlParam, ManualResetEvent eventDone, int startDelay)
         {
             _urlParam = urlParam;
             _eventDone = eventDone;
             _startDelay = startDelay;
+        }
+
+        public UrlProcessJob(UrlParam urlParam, ManualResetEvent eventDone, int startDelay,
+                             ExtractDataDelegate extractHandler, ExtractCompleteDelegate extractCompleteHandler)
+            : this(urlParam, eventDone, startDelay)
+        {
             _extractHandler = extractHandler;
             _extractCompleteHandler = extractCompleteHandler;
         }
 
         public UrlProcessJob(UrlParam urlParam, ManualResetEvent eventDone, int startDelay,
                              ExtractLinksDelegate extractLinksHandler, ProcessCompleteDelegate processCompleteHandler)
+            : this(urlParam, eventDone, startDelay)
         {
-            _urlParam = urlParam;
-            _eventDone = eventDone;
-            _startDelay = startDelay;
             _extractLinksHandler = extractLinksHandler;
             _processCompleteHandler = processCompleteHandler;
         }
