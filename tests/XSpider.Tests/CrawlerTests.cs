@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using XSpider.BO;
 using XSpider.Services;
 using Xunit;
@@ -74,6 +75,26 @@ namespace XSpider.Tests
                 crawler.ExtractLinksMaxJobCount = 0;
                 Assert.Empty(ExtractLinks(site.Url("/index.html"), ""));
             }
+        }
+
+        [Fact]
+        public void AJobRunsOnlyWhileKeptAliveAndIsNeverLeftInProcess()
+        {
+            List<string> ran = new List<string>();
+            UrlParam urlParam = new UrlParam("u", "ProcessUrl");
+            ManualResetEvent done = new ManualResetEvent(false);
+            UrlProcessJob job = new UrlProcessJob(urlParam, done, 0, (url, delay) => ran.Add(url), p => ran.Add("complete"));
+
+            job.Process(new KeepAliveDelegate(() => false));
+            Assert.Empty(ran);
+
+            job.Process(new KeepAliveDelegate(() => true));
+            Assert.Equal(new[] { "u", "complete" }, ran);
+            Assert.True(done.WaitOne(0));
+
+            // The pool marks the entry InProcess only after queuing it, when the job may have ended.
+            urlParam.State = UrlState.InProcess;
+            Assert.Equal(UrlState.Completed, urlParam.State);
         }
 
         [Fact]
