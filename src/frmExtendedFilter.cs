@@ -89,6 +89,55 @@ namespace XSpider
             cmdTestFilterPageSource.Click += new EventHandler(OnFilterPageSource);
             cmdTestFilterResult.Click += new EventHandler(OnFilterResult);
             cmdExecSelectedFilters.Click += new EventHandler(OnExecSelectedFilters);
+            radTakeAll.CheckedChanged += new EventHandler(OnTakeAllChanged);
+            cmdMoveFilterUp.Click += new EventHandler(OnMoveFilterUp);
+            cmdMoveFilterDown.Click += new EventHandler(OnMoveFilterDown);
+            cblstFilters.ItemCheck += new ItemCheckEventHandler(OnFilterItemCheck);
+        }
+
+        protected void OnTakeAllChanged(object sender, EventArgs e)
+        {
+            ShowTakeRange();
+        }
+
+        protected void OnMoveFilterUp(object sender, EventArgs e)
+        {
+            MoveFilter(-1);
+        }
+
+        protected void OnMoveFilterDown(object sender, EventArgs e)
+        {
+            MoveFilter(1);
+        }
+
+        protected void OnFilterItemCheck(object sender, ItemCheckEventArgs e)
+        {
+            ((TemplateFilter) cblstFilters.Items[e.Index]).Selected = e.NewValue == CheckState.Checked;
+        }
+
+        /// <summary>
+        /// Moves the selected filter one place. The two filters swap their Ids too, so that after
+        /// Save the stored order, which is by Id, is the list order.
+        /// </summary>
+        private void MoveFilter(int offset)
+        {
+            int index = cblstFilters.SelectedIndex;
+            int other = index + offset;
+            if (index < 0 || other < 0 || other >= cblstFilters.Items.Count)
+            {
+                return;
+            }
+
+            TemplateFilter filter = (TemplateFilter) cblstFilters.Items[index];
+            TemplateFilter neighbour = (TemplateFilter) cblstFilters.Items[other];
+            int id = filter.Id;
+            filter.Id = neighbour.Id;
+            neighbour.Id = id;
+
+            cblstFilters.Items.RemoveAt(index);
+            cblstFilters.Items.Insert(other, filter);
+            cblstFilters.SetItemChecked(other, filter.Selected);
+            cblstFilters.SelectedIndex = other;
         }
 
 
@@ -388,6 +437,11 @@ namespace XSpider
             numTakeFrom.Value = filter.TakeRangeFrom;
             numTakeTo.Value = filter.TakeRangeTo;
 
+            ShowTakeRange();
+        }
+
+        private void ShowTakeRange()
+        {
             // Range inputs are shown only when a range is taken instead of all results.
             numTakeFrom.Visible = !radTakeAll.Checked;
             numTakeTo.Visible = !radTakeAll.Checked;

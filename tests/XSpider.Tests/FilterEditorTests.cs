@@ -173,5 +173,63 @@ namespace XSpider.Tests
                 Assert.Equal("0", result.Text);
             }
         }
+
+        [Fact]
+        public void TakeRangeShowsTheRangeInputsAndTakeAllHidesThem()
+        {
+            string[] range = { "numTakeFrom", "numTakeTo", "chkTakeLast", "lblTakeRangeFrom", "lblTakeRangeTo" };
+            FormAccess.Click(form, "cmdAddToFilters");
+            Get<CheckedListBox>("cblstFilters").SelectedIndex = 0;
+            Assert.All(range, name => Assert.False(Get<Control>(name).Visible));
+
+            Get<RadioButton>("radTakeRange").PerformClick();
+            Assert.All(range, name => Assert.True(Get<Control>(name).Visible));
+            Get<RadioButton>("radTakeAll").PerformClick();
+            Assert.All(range, name => Assert.False(Get<Control>(name).Visible));
+        }
+
+        [Fact]
+        public void MoveUpChangesTheChainAndSaveKeepsTheNewOrder()
+        {
+            using (TestSite site = TestSite.Default())
+            {
+                LoadPage(site.Url("/index.html"));
+                Get<TextBox>("txtMappedNameId").Text = "7";
+                SetFilter("Replace Html Tags", "<p", "</p>");
+                FormAccess.Click(form, "cmdAddToFilters");
+                FormAccess.Click(form, "cmdSaveFilters");
+                // The second filter is not stored yet when it moves.
+                SetFilter("Simple", "price\">", "</p>");
+                FormAccess.Click(form, "cmdAddToFilters");
+                FormAccess.Click(form, "cmdExecSelectedFilters");
+                Assert.Equal("", Get<RichTextBox>("txtFilterResult").Text);
+
+                Get<CheckedListBox>("cblstFilters").SelectedIndex = 1;
+                FormAccess.Click(form, "cmdMoveFilterUp");
+                FormAccess.Click(form, "cmdMoveFilterUp");
+                string[] moved = Filters();
+                Assert.Equal(new[] { "Simple: price\"> | </p> [All]", "Replace Html Tags: <p | </p> [All]" }, moved);
+                FormAccess.Click(form, "cmdExecSelectedFilters");
+                Assert.Equal("10", Get<RichTextBox>("txtFilterResult").Text);
+
+                FormAccess.Click(form, "cmdSaveFilters");
+                FormAccess.Click(form, "cmdRefreshFilters");
+                Assert.Equal(moved, Filters());
+            }
+        }
+
+        [Fact]
+        public void AnUncheckedFilterStaysUncheckedAfterSave()
+        {
+            FormAccess.Click(form, "cmdAddToFilters");
+            CheckedListBox filters = Get<CheckedListBox>("cblstFilters");
+            filters.SetItemChecked(0, false);
+
+            Get<TextBox>("txtMappedNameId").Text = "7";
+            FormAccess.Click(form, "cmdSaveFilters");
+            FormAccess.Click(form, "cmdRefreshFilters");
+            Assert.Single(filters.Items);
+            Assert.False(filters.GetItemChecked(0));
+        }
     }
 }
