@@ -17,6 +17,7 @@ namespace XSpider.Services
         {
             Url = string.Empty;
             Document = new HtmlDocument();
+            Document.LoadHtml(string.Empty);
         }
 
         public HtmlParser(string pageSource) : this()

@@ -175,6 +175,14 @@ namespace XSpider.Tests
         }
 
         [Fact]
+        public void BeforeAPageIsLoadedFilterPageSourceGivesAnEmptyResult()
+        {
+            Get<RichTextBox>("txtFilterResult").Text = "old";
+            FormAccess.Click(form, "cmdTestFilterPageSource");
+            Assert.Equal("", Get<RichTextBox>("txtFilterResult").Text);
+        }
+
+        [Fact]
         public void TakeRangeShowsTheRangeInputsAndTakeAllHidesThem()
         {
             string[] range = { "numTakeFrom", "numTakeTo", "chkTakeLast", "lblTakeRangeFrom", "lblTakeRangeTo" };
