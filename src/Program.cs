@@ -16,7 +16,7 @@ namespace XSpider
             {
                 // An argument of the form /u=<code>, with a case-insensitive key, passes the
                 // product code to msiexec /x and exits without showing any form.
-                if (arg.Split('=')[0].ToLower() == "/u")
+                if (arg.ToLower().StartsWith("/u="))
                 {
                     string productCode = arg.Split('=')[1];
 

@@ -197,14 +197,13 @@ namespace XSpider.Services
         {
             // _maxJobCount is only copied from MaxJobCount in Reset, so Reset must run after
             // setting the cap, otherwise nothing is queued.
-            if(!string.IsNullOrEmpty(url) && !_isCanceled
-                && _currentJobCount < _maxJobCount && _maxJobCount > 0)
+            if(!string.IsNullOrEmpty(url) && !_isCanceled && _maxJobCount > 0)
             {
                 lock (_urlParams)
                 {
                     // Duplicates are matched on address plus kind, so one address can hold both an
                     // ExtractData and a ProcessUrl entry.
-                    if (!_urlParams.Exists(url, "ExtractData"))
+                    if (_currentJobCount < _maxJobCount && !_urlParams.Exists(url, "ExtractData"))
                     {                        
                         UrlProcessJob _processJob = null;
                         ManualResetEvent _eventDone = null;
@@ -238,12 +237,11 @@ namespace XSpider.Services
 
         public void ProcessUrl(string url, ExtractLinksDelegate extractLinksHandler, int startDelay)
         {
-            if (!string.IsNullOrEmpty(url) && !_isCanceled
-                    && _currentJobCount < _maxJobCount && _maxJobCount > 0)
+            if (!string.IsNullOrEmpty(url) && !_isCanceled && _maxJobCount > 0)
             {
                 lock (_urlParams)
                 {
-                    if (!_urlParams.Exists(url, "ProcessUrl"))
+                    if (_currentJobCount < _maxJobCount && !_urlParams.Exists(url, "ProcessUrl"))
                     {
                         UrlProcessJob _processJob = null;
                         ManualResetEvent _eventDone = null;

@@ -175,7 +175,7 @@ namespace XSpider.Services
                     {
                         string newUrl = link;
 
-                        if (ValidateUrl(ref newUrl, ExtractDataFilterUrl, ExtractDataRootUrl))
+                        if (ValidateUrl(ref newUrl, ExtractDataFilterUrl, ExtractDataRootUrl, ExtractDataCrawlLevels))
                         {
                             // Links found on each page are queued back into the same pool, so the
                             // crawl spreads page by page until the pool completes.
@@ -403,7 +403,7 @@ namespace XSpider.Services
             //remove carriage feeds
             extractedValue = Regex.Replace(extractedValue, @"[\r\n\t]", " ");
             //remove double spaces
-            return Regex.Replace(extractedValue, @"  ", " ");
+            return Regex.Replace(extractedValue, @" {2,}", " ");
         }
 
         private PageTags ExtractHtmlTags(HtmlParser htmlParser)
@@ -522,7 +522,7 @@ namespace XSpider.Services
                 {
 
                     string newUrl = link;
-                    if (ValidateUrl(ref newUrl, ExtractLinksFilterUrl, ExtractLinksRootUrl))
+                    if (ValidateUrl(ref newUrl, ExtractLinksFilterUrl, ExtractLinksRootUrl, ExtractLinksCrawlLevels))
                     {
                         _extractLinksThread.ProcessUrl(newUrl, _extractLinksHandler, ExtractLinksCrawlingDelay);
                     }
@@ -535,7 +535,7 @@ namespace XSpider.Services
             }
         }
 
-        private bool ValidateUrl(ref string newUrl, string filterUrl, string rootUrl)
+        private bool ValidateUrl(ref string newUrl, string filterUrl, string rootUrl, int crawlLevels)
         {
             bool ret = true;
             foreach (string filter in ExcludedLinksFilters)
@@ -577,10 +577,10 @@ namespace XSpider.Services
                     newUrl = newUrl.Replace("https:/", "https://");
                 }
 
-                //hosted on different domain
+                //hosted on the same domain, at most crawlLevels sub folders below its root
                 if (newUrl.ToLower().StartsWith(rootUrl.ToLower()))
                 {
-                    return true;
+                    return newUrl.Substring(rootUrl.Length).Split('?')[0].Split('/').Length - 2 <= crawlLevels;
                 }
             }
             return false;

@@ -55,7 +55,8 @@ namespace XSpider.Tests
         {
             using (TestSite site = TestSite.Default())
             {
-                Assert.Equal(new[] { site.Url("/index.html"), site.Url("/missing.html"), site.Url("/page1.html"), site.Url("/sub/page2.html") },
+                // With 2 crawl levels a link at most two sub folders below the root is followed.
+                Assert.Equal(new[] { site.Url("/a/b/two.html"), site.Url("/index.html"), site.Url("/missing.html"), site.Url("/page1.html"), site.Url("/sub/page2.html") },
                              ExtractLinks(site.Url("/index.html"), ""));
 
                 // A filter URL keeps only the links that contain it; the start page is always processed.

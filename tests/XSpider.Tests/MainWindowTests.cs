@@ -45,7 +45,7 @@ namespace XSpider.Tests
                 Get<TextBox>("txtStartingUrl").Text = site.Url("/index.html");
                 FormAccess.Click(form, "cmdExtractLinks");
 
-                Assert.Equal(new[] { "/index.html", "/missing.html", "/page1.html", "/sub/page2.html" }.Select(site.Url),
+                Assert.Equal(new[] { "/a/b/two.html", "/index.html", "/missing.html", "/page1.html", "/sub/page2.html" }.Select(site.Url),
                              Get<ListBox>("lstLinks").Items.Cast<string>().OrderBy(u => u));
             }
         }

@@ -45,7 +45,7 @@ namespace XSpider.Tests
                     + "<a href=\"page1.html\">one</a><a href=\"/sub/page2.html\">two</a>"
                     + "<a href=\"http://other.example/x.html\">other host</a><a href=\"page1.html#top\">fragment</a>"
                     + "<a href=\"pic.png\">image</a><a href=\"javascript:void(0)\">script</a><a href=\"../up.html\">up</a>"
-                    + "<a href=\"missing.html\">missing</a></body></html>" },
+                    + "<a href=\"missing.html\">missing</a><a href=\"/a/b/two.html\">two folders</a><a href=\"/a/b/c/three.html\">three folders</a></body></html>" },
                 { "/page1.html", "<html><head><title>One</title></head><body><p class=\"price\">20</p><a href=\"index.html\">home</a></body></html>" },
                 { "/sub/page2.html", "<html><head><title>Two</title></head><body><p class=\"price\">30</p></body></html>" },
             });
