@@ -334,10 +334,8 @@ namespace XSpider
             if (mappingId > 0)
             {
                 //save the filters
-                foreach (object cblItem in cblstFilters.Items)
+                foreach (object item in cblstFilters.Items)
                 {
-                    object item = cblItem;
-
                     TemplateFilter filter = item as TemplateFilter;
                     if (filter != null)
                     {
@@ -346,10 +344,8 @@ namespace XSpider
                 }
 
                 //delete removed filter
-                foreach (object li in lboxFiltersDeleted.Items)
+                foreach (object item in lboxFiltersDeleted.Items)
                 {
-                    object item = li;
-
                     TemplateFilter filter = item as TemplateFilter;
                     if (filter != null && filter.Id > 0)
                     {
