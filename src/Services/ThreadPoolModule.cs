@@ -96,7 +96,6 @@ namespace XSpider.Services
             _extractCompleteHandler = new ExtractCompleteDelegate(OnExtractComplete);
             _processCompleteHandler = new ProcessCompleteDelegate(OnProcessComplete);
             _keepAliveHandler = new KeepAliveDelegate(KeepAlive);
-            TimerCallback _timerHandler = new TimerCallback(OnTimerCallback);
             // Raises the pool minimum to 15 worker threads when the first instance is built.
             MaxThreadCount = 15;
         }
@@ -205,26 +204,26 @@ namespace XSpider.Services
                     // ExtractData and a ProcessUrl entry.
                     if (_currentJobCount < _maxJobCount && !_urlParams.Exists(url, "ExtractData"))
                     {                        
-                        UrlProcessJob _processJob = null;
-                        ManualResetEvent _eventDone = null;
+                        UrlProcessJob processJob = null;
+                        ManualResetEvent eventDone = null;
                         UrlParam urlParam = new UrlParam(url, "ExtractData");
                                     
                         _urlParams.Add(urlParam);                            
                         
-                        _eventDone = new ManualResetEvent(false);
+                        eventDone = new ManualResetEvent(false);
                         lock(_eventsDone)
                         {
-                            _eventsDone.Add(_eventDone);
+                            _eventsDone.Add(eventDone);
                         }
-                        _processJob = new UrlProcessJob(urlParam, 
-                                                        _eventDone, startDelay, 
-                                                        extractHandler, 
-                                                        _extractCompleteHandler);                        
+                        processJob = new UrlProcessJob(urlParam, 
+                                                       eventDone, startDelay, 
+                                                       extractHandler, 
+                                                       _extractCompleteHandler);                        
 
                         // KeepAlive is passed as the work-item state so the job can see Cancel. If
                         // queuing fails, the entry stays listed and the address is not tried
                         // again.
-                        if (ThreadPool.QueueUserWorkItem(new WaitCallback(_processJob.Process), _keepAliveHandler))
+                        if (ThreadPool.QueueUserWorkItem(new WaitCallback(processJob.Process), _keepAliveHandler))
                         {
                             urlParam.State = UrlState.InProcess;
                             JobAdded();
@@ -243,23 +242,23 @@ namespace XSpider.Services
                 {
                     if (_currentJobCount < _maxJobCount && !_urlParams.Exists(url, "ProcessUrl"))
                     {
-                        UrlProcessJob _processJob = null;
-                        ManualResetEvent _eventDone = null;
+                        UrlProcessJob processJob = null;
+                        ManualResetEvent eventDone = null;
                         UrlParam urlParam = new UrlParam(url, "ProcessUrl");
 
                         _urlParams.Add(urlParam);
 
-                        _eventDone = new ManualResetEvent(false);
+                        eventDone = new ManualResetEvent(false);
                         lock (_eventsDone)
                         {
-                            _eventsDone.Add(_eventDone);
+                            _eventsDone.Add(eventDone);
                         }
-                        _processJob = new UrlProcessJob(urlParam, 
-                                                        _eventDone, startDelay,
-                                                        extractLinksHandler,
-                                                        _processCompleteHandler);
+                        processJob = new UrlProcessJob(urlParam, 
+                                                       eventDone, startDelay,
+                                                       extractLinksHandler,
+                                                       _processCompleteHandler);
 
-                        if (ThreadPool.QueueUserWorkItem(new WaitCallback(_processJob.Process), _keepAliveHandler))
+                        if (ThreadPool.QueueUserWorkItem(new WaitCallback(processJob.Process), _keepAliveHandler))
                         {
                             urlParam.State = UrlState.InProcess;
                             JobAdded();
